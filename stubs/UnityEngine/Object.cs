@@ -1,0 +1,214 @@
+// A stand-in for the Unity engine, not Unity itself: objects, components and coroutines, with only
+// the members that the game's scripts, its start and its tests use.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name;
+        internal bool destroyed;
+
+        // As in Unity, a destroyed object equals null and is false.
+        public static implicit operator bool(Object obj) => !ReferenceEquals(obj, null) && !obj.destroyed;
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (!a && !b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => ReferenceEquals(this, other);
+        public override int GetHashCode() => base.GetHashCode();
+
+        // Takes effect at the end of the frame.
+        public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
+
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
+        {
+            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
+            copy.SetActive(false);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
+            copy.transform.localScale = original.transform.localScale;
+            foreach (var component in original.components.Where(c => !(c is Transform)))
+            {
+                copy.Attach(component.Copy());
+            }
+            copy.SetActive(original.activeSelf);
+            return copy;
+        }
+
+        /// <summary>
+        /// The live objects of type T, GameObjects or components, on active GameObjects.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.objects.Where(g => g.activeSelf)
+                .SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        public string tag = "Untagged";
+        internal readonly List<Component> components = new List<Component>();
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            Engine.objects.Add(this);
+            transform = AddComponent<Transform>();
+        }
+
+        public Transform transform { get; }
+        public bool activeSelf { get; private set; } = true;
+
+        public T AddComponent<T>() where T : Component, new() => (T)Attach(new T());
+
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+
+        public bool CompareTag(string tag) => this.tag == tag;
+
+        public void SetActive(bool value)
+        {
+            activeSelf = value;
+            if (value)
+            {
+                // Awake waits until the GameObject is first active.
+                foreach (var component in components.ToArray())
+                {
+                    component.AwakeOnce();
+                }
+            }
+            else
+            {
+                Engine.StopCoroutines(this);
+            }
+        }
+
+        /// <summary>
+        /// Calls the method of that name on each component that has one, private or not.
+        /// </summary>
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (var component in components.ToArray())
+            {
+                component.Send(methodName, value);
+            }
+        }
+
+        internal Component Attach(Component component)
+        {
+            component.gameObject = this;
+            components.Add(component);
+            if (activeSelf)
+            {
+                component.AwakeOnce();
+            }
+            return component;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal bool awoken, started;
+
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
+
+        internal Component Copy()
+        {
+            var copy = (Component)MemberwiseClone();
+            copy.awoken = copy.started = false;
+            return copy;
+        }
+
+        internal void AwakeOnce()
+        {
+            if (!awoken)
+            {
+                awoken = true;
+                Send("Awake");
+            }
+        }
+
+        // Unity finds its messages by name, whatever their access.
+        internal void Send(string methodName, params object[] args)
+        {
+            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            try
+            {
+                method?.Invoke(this, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                // Unity logs a script's exception and goes on with the frame.
+                Console.WriteLine(e.InnerException);
+            }
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var coroutine = new Coroutine(this, routine);
+            // It runs to its first yield at once.
+            coroutine.Step();
+            if (!coroutine.done)
+            {
+                Engine.coroutines.Add(coroutine);
+            }
+            return coroutine;
+        }
+    }
+
+    public sealed class Coroutine
+    {
+        internal readonly MonoBehaviour owner;
+        internal bool done;
+        private readonly IEnumerator routine;
+        private Coroutine waitingFor;
+        private int stepFrame = -1;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            this.routine = routine;
+        }
+
+        internal void Step()
+        {
+            // yield return null waits for the next frame, and a yielded coroutine until it ends.
+            if (waitingFor != null ? !waitingFor.done : stepFrame == Time.frameCount)
+            {
+                return;
+            }
+            stepFrame = Time.frameCount;
+            done = !routine.MoveNext();
+            waitingFor = done ? null : routine.Current as Coroutine;
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+    }
+
+    public class Texture2D : Object
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+}
