@@ -9,7 +9,7 @@ public class Rotate_n_Hover : MonoBehaviour
     /// <summary>
     /// Moves up by hoverHeight world units and back, 0.1 s each way.
     /// </summary>
-    void FixedUpdate()
+    void Start()
     {
         // Bounce the coins up and down using hoverHeight. 
          transform.DOMoveY(transform.position.y + hoverHeight, 0.1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
