@@ -40,27 +40,14 @@ namespace DG.Tweening
         }
 
         // -1 loops forever.
-        public Tween SetLoops(int loops, LoopType loopType)
-        {
-            this.loops = loops;
-            return this;
-        }
+        public Tween SetLoops(int loops, LoopType loopType) => Set(() => this.loops = loops);
+        public Tween SetEase(Ease ease) => Set(() => this.ease = ease);
+        public Tween SetUpdate(bool isIndependentUpdate) => Set(() => this.isIndependentUpdate = isIndependentUpdate);
+        public Tween OnComplete(Action action) => Set(() => onComplete = action);
 
-        public Tween SetEase(Ease ease)
+        private Tween Set(Action change)
         {
-            this.ease = ease;
-            return this;
-        }
-
-        public Tween SetUpdate(bool isIndependentUpdate)
-        {
-            this.isIndependentUpdate = isIndependentUpdate;
-            return this;
-        }
-
-        public Tween OnComplete(Action action)
-        {
-            onComplete = action;
+            change();
             return this;
         }
 
@@ -127,24 +114,12 @@ namespace DG.Tweening
     {
         public static Tween DOMoveY(this Transform target, float endValue, float duration)
         {
-            float start = target.position.y;
-            return DOTween.Add(new Tween(target, duration, t =>
-            {
-                Vector3 position = target.position;
-                position.y = start + (endValue - start) * t;
-                target.position = position;
-            }));
+            return Float(target, target.position.y, endValue, duration, y => target.position = new Vector3(target.position.x, y, target.position.z));
         }
 
         public static Tween DOScaleZ(this Transform target, float endValue, float duration)
         {
-            float start = target.localScale.z;
-            return DOTween.Add(new Tween(target, duration, t =>
-            {
-                Vector3 scale = target.localScale;
-                scale.z = start + (endValue - start) * t;
-                target.localScale = scale;
-            }));
+            return Float(target, target.localScale.z, endValue, duration, z => target.localScale = new Vector3(target.localScale.x, target.localScale.y, z));
         }
 
         public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
@@ -157,6 +132,11 @@ namespace DG.Tweening
                 Vector3 angles = start + change * t;
                 target.rotation = Quaternion.Euler(angles.x, angles.y, angles.z);
             }));
+        }
+
+        private static Tween Float(Transform target, float start, float end, float duration, Action<float> set)
+        {
+            return DOTween.Add(new Tween(target, duration, t => set(start + (end - start) * t)));
         }
 
         private static float Shortest(float from, float to) => ((to - from) % 360f + 540f) % 360f - 180f;

@@ -38,9 +38,7 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>
-        /// The live objects of type T, GameObjects or components, on active GameObjects.
-        /// </summary>
+        // GameObjects or components, on active GameObjects.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return Engine.objects.Where(g => g.activeSelf)
@@ -86,9 +84,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Calls the method of that name on each component that has one, private or not.
-        /// </summary>
         public void SendMessage(string methodName, object value)
         {
             foreach (var component in components.ToArray())
@@ -139,16 +134,7 @@ namespace UnityEngine
         // Unity finds its messages by name, whatever their access.
         internal void Send(string methodName, params object[] args)
         {
-            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            try
-            {
-                method?.Invoke(this, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                // Unity logs a script's exception and goes on with the frame.
-                Console.WriteLine(e.InnerException);
-            }
+            GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
         }
     }
 
