@@ -1,6 +1,5 @@
-// The start: does Unity's part for the game's scripts. It loads the build list's scenes, makes each
-// scene's objects as its scene file would, reads commands from standard input, runs frames, feeds
-// keys and reports contacts, and prints the scene after each command.
+// The start: does Unity's part for the game's scripts. It makes each scene's objects as its scene
+// file would, and runs frames, keys and contacts from the commands on standard input.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -65,15 +64,11 @@ static class Program
     {
         var target = Object.FindObjectsOfType<Collider>().FirstOrDefault(c => c.gameObject.name == name && c.enabled);
         var player = Object.FindObjectsOfType<PlayerController>().FirstOrDefault();
-        if (target == null || player == null)
-        {
-            return;
-        }
-        if (target.isTrigger)
+        if (target && player && target.isTrigger)
         {
             target.gameObject.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         }
-        else
+        else if (target && player)
         {
             player.gameObject.SendMessage("OnCollisionEnter", new Collision(target));
         }
@@ -90,28 +85,22 @@ static class Program
         }
     }
 
+    // The level runs along +z: the player at 0, the pickups, the doors, the traps and the end.
     static void Build(Scene scene)
     {
         if (scene.name == "MainMenu")
         {
             new GameObject("MainMenu").AddComponent<MainMenuManager>();
+            return;
         }
-        else if (scene.name == "BackStoryScroller")
+        if (scene.name == "BackStoryScroller")
         {
             var story = new GameObject("Story").AddComponent<StoryManager>();
             Set(story, "storyText", new GameObject("StoryText").transform);
             Set(story, "fadeOutPanel", new GameObject("FadePanel").AddComponent<Image>());
             Set(story, "music", new GameObject("Music").AddComponent<AudioSource>());
+            return;
         }
-        else
-        {
-            BuildLevel();
-        }
-    }
-
-    // The level runs along +z: the player at 0, the pickups, the doors, the traps and the end.
-    static void BuildLevel()
-    {
         var player = Make("Player", 0f, tag: "Player");
         var controller = player.AddComponent<PlayerController>();
         Set(controller, "_rb", player.AddComponent<Rigidbody>());
@@ -134,12 +123,10 @@ static class Program
         var manager = new GameObject("GameManager").AddComponent<GameManager>();
         manager.door1 = Make("Door1", 10f);
         manager.door2 = Make("Door2", 20f);
-        manager.enemiesBarbariens = new[] { 12f, 14f }.Select(z => Make("Barbarian", z, trigger: true).AddComponent<EnemyCharge>()).ToArray();
-        foreach (var barbarian in manager.enemiesBarbariens)
-        {
-            barbarian.enabled = false;
-            barbarian.pTransform = player.transform;
-        }
+        var barbarian = Make("Barbarian", 12f, trigger: true).AddComponent<EnemyCharge>();
+        barbarian.enabled = false;
+        barbarian.pTransform = player.transform;
+        manager.enemiesBarbariens = new[] { barbarian };
         manager.enemyMages = Make("Mage", 22f);
         manager.enemyMages.SetActive(false);
         var mage = manager.enemyMages.AddComponent<EnemyRanged>();

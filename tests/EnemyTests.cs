@@ -33,4 +33,28 @@ public class EnemyTests : SceneTest
         Assert.Equal(0.5f, Time.timeScale);
         Assert.True(deathCanvas.activeSelf);
     }
+
+    [Fact]
+    public void ChargerChasesInRangeForItsDurationOnlyThenStopsAndKills()
+    {
+        Communicator();
+        var player = Player(10f);
+        EnemyCharge Charger(float x)
+        {
+            var charger = Make("Barbarian", x, trigger: true).AddComponent<EnemyCharge>();
+            charger.pTransform = player.transform;
+            charger.followDuration = 1f;
+            return charger;
+        }
+        EnemyCharge near = Charger(0f), far = Charger(-30f);
+        Run(0.5f);
+        Assert.Equal(2.5f, near.transform.position.x, 1);
+        Assert.Equal(90f, near.transform.rotation.eulerAngles.y, 1);
+        Run(1f);
+        Assert.InRange(near.transform.position.x, 4.9f, 5.11f);
+        Assert.Equal(-30f, far.transform.position.x);
+
+        near.gameObject.SendMessage("OnTriggerEnter", player);
+        Assert.Equal(0.5f, Time.timeScale);
+    }
 }

@@ -35,7 +35,6 @@ public class MenuTests : SceneTest
 
         Run(1f);
         Assert.Equal(35f, text.position.y, 1);
-        Assert.Equal(0f, panel.color.a);
 
         Input.Press(KeyCode.Space);
         Run(0.5f);

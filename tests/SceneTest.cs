@@ -8,11 +8,10 @@ using Xunit;
 // The engine's state is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Each test starts from an empty scene and makes its own few objects, as a scene file would.
-/// </summary>
+// Each test starts from an empty scene and makes its own few objects, as a scene file would.
 public abstract class SceneTest
 {
+    protected PlayerController player;
     protected GameObject deathCanvas;
     protected Image deathBG, deathText, winImage;
 
@@ -53,15 +52,28 @@ public abstract class SceneTest
 
     protected static Collider Player(float x = 0f) => Make("Player", x, "Player").GetComponent<Collider>();
 
-    protected static void LoadLevel(Action build)
+    protected static PlayerController Controller()
+    {
+        var player = Make("Player", 0f, "Player");
+        var controller = player.AddComponent<PlayerController>();
+        Set(controller, "_rb", player.AddComponent<Rigidbody>());
+        return Set(controller, "_animator", player.AddComponent<Animator>());
+    }
+
+    // A level with a GameCommunicator and the player, made again on each load.
+    protected void LoadLevel()
     {
         SceneManager.scenesInBuild = new[] { "Level", "Next" };
-        SceneManager.sceneLoaded += scene => build();
+        SceneManager.sceneLoaded += scene =>
+        {
+            Communicator();
+            player = Controller();
+        };
         SceneManager.LoadScene("Level");
         Engine.Frame();
     }
 
-    protected GameCommunicator Communicator()
+    protected void Communicator()
     {
         deathCanvas = Hidden("DeathCanvas");
         deathBG = new GameObject("DeathBG").AddComponent<Image>();
@@ -71,6 +83,6 @@ public abstract class SceneTest
         Set(communicator, "deathCanvas", deathCanvas);
         Set(communicator, "deathBG", deathBG);
         Set(communicator, "deathTextImage", deathText);
-        return Set(communicator, "winImage", winImage);
+        Set(communicator, "winImage", winImage);
     }
 }

@@ -3,7 +3,6 @@
 // unless SetUpdate(true), and stop when their target is destroyed.
 using System;
 using System.Collections.Generic;
-using DG.Tweening.Core.Easing;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -63,7 +62,8 @@ namespace DG.Tweening
             bool complete = loops >= 0 && legs >= loops;
             int leg = complete ? loops - 1 : (int)legs;
             float t = complete ? 1f : legs - leg;
-            apply(EaseManager.Evaluate(ease, leg % 2 == 1 ? 1f - t : t));
+            t = leg % 2 == 1 ? 1f - t : t;
+            apply(ease == Ease.Linear ? t : t * (2f - t));
             if (complete)
             {
                 onComplete?.Invoke();
@@ -143,10 +143,7 @@ namespace DG.Tweening
     }
 }
 
+// The trap controllers import this namespace, though they use nothing from it.
 namespace DG.Tweening.Core.Easing
 {
-    public static class EaseManager
-    {
-        public static float Evaluate(Ease ease, float t) => ease == Ease.Linear ? t : t * (2f - t);
-    }
 }

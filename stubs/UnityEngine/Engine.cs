@@ -1,5 +1,7 @@
-// A stand-in for the Unity engine, not Unity itself: the frame loop, time, input and the log. Engine,
-// Input.SetAxis and Input.Press are the stand-in's own, for the host that does Unity's part.
+// A stand-in for the Unity engine, not Unity itself: the frame loop, time, input, the log and scene
+// loading. Engine, Input.SetAxis, Input.Press, SceneManager.scenesInBuild and sceneLoaded are the
+// stand-in's own, for the host that does Unity's part: it gives the build list and makes each
+// scene's objects when it loads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,21 +13,16 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Object> destroyQueue = new List<Object>();
+        internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         private static double fixedTime;
 
-        /// <summary>
-        /// One frame of 0.02 s: fixed steps, Update, coroutines, then destruction and scene loads.
-        /// </summary>
+        // One frame of 0.02 s: fixed steps, Update, coroutines, then destruction and scene loads.
         public static void Frame()
         {
             Time.frameCount++;
             Time.unscaledDeltaTime = 0.02f;
-            Input.NextFrame();
-            fixedTime += 0.02 * Time.timeScale;
-            while (fixedTime >= Time.fixedDeltaTime - 1e-6)
+            for (fixedTime += 0.02 * Time.timeScale; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
             {
-                fixedTime -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Run("FixedUpdate");
                 foreach (var body in Live().OfType<Rigidbody>())
@@ -35,25 +32,15 @@ namespace UnityEngine
             }
             Time.deltaTime = 0.02f * Time.timeScale;
             Run("Update");
-            foreach (var coroutine in coroutines.ToArray())
-            {
-                if (!coroutine.done)
-                {
-                    coroutine.Step();
-                }
-            }
+            coroutines.ToList().ForEach(c => c.Step());
             coroutines.RemoveAll(c => c.done);
-            foreach (var obj in destroyQueue.ToArray())
-            {
-                Remove(obj);
-            }
+            destroyQueue.ForEach(Remove);
             destroyQueue.Clear();
+            Input.EndFrame();
             SceneManager.LoadPending();
         }
 
-        /// <summary>
-        /// An empty scene, as at the start of the program.
-        /// </summary>
+        // An empty scene, as at the start of the program.
         public static void Reset()
         {
             Clear();
@@ -64,53 +51,32 @@ namespace UnityEngine
         }
 
         // A scene load: every GameObject goes, time and input stay.
-        internal static void Clear()
-        {
-            foreach (var obj in objects.ToArray())
-            {
-                Remove(obj);
-            }
-            coroutines.Clear();
-            destroyQueue.Clear();
-        }
-
-        internal static void Remove(Object obj)
-        {
-            if (obj is GameObject gameObject)
-            {
-                gameObject.components.ForEach(c => c.destroyed = true);
-                objects.Remove(gameObject);
-                StopCoroutines(gameObject);
-            }
-            else if (obj is Component component && component)
-            {
-                component.gameObject.components.Remove(component);
-            }
-            obj.destroyed = true;
-        }
+        internal static void Clear() => objects.ToList().ForEach(Remove);
 
         internal static void StopCoroutines(GameObject gameObject)
         {
             coroutines.ForEach(c => c.done |= c.owner.gameObject == gameObject);
         }
 
+        private static void Remove(GameObject gameObject)
+        {
+            gameObject.destroyed = true;
+            gameObject.components.ForEach(c => c.destroyed = true);
+            objects.Remove(gameObject);
+            StopCoroutines(gameObject);
+        }
+
         // Start runs once, before a component's first FixedUpdate or Update.
         private static void Run(string message)
         {
-            foreach (var component in Live())
+            foreach (var component in Live().Where(c => !c.started && Runs(c)))
             {
-                if (!component.started && Runs(component))
-                {
-                    component.started = true;
-                    component.Send("Start");
-                }
+                component.started = true;
+                component.Send("Start");
             }
-            foreach (var component in Live())
+            foreach (var component in Live().Where(Runs))
             {
-                if (Runs(component))
-                {
-                    component.Send(message);
-                }
+                component.Send(message);
             }
         }
 
@@ -139,33 +105,23 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        private static readonly HashSet<object> pressed = new HashSet<object>(), down = new HashSet<object>();
+        private static readonly HashSet<object> down = new HashSet<object>();
 
         public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out var value) ? value : 0f;
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
-        /// <summary>
-        /// Holds an axis at a value from -1 to 1 until it is set again.
-        /// </summary>
+        // An axis holds its value, from -1 to 1, until it is set again.
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
-        /// <summary>
-        /// Presses a button (by name) or a KeyCode, down for the next frame.
-        /// </summary>
-        public static void Press(object buttonOrKey) => pressed.Add(buttonOrKey);
+        // A button (by name) or a KeyCode, down until the end of the next frame.
+        public static void Press(object buttonOrKey) => down.Add(buttonOrKey);
 
-        internal static void NextFrame()
-        {
-            down.Clear();
-            down.UnionWith(pressed);
-            pressed.Clear();
-        }
+        internal static void EndFrame() => down.Clear();
 
         internal static void Reset()
         {
             axes.Clear();
-            pressed.Clear();
             down.Clear();
         }
     }
@@ -181,5 +137,58 @@ namespace UnityEngine
         public static event Action quitting;
 
         public static void Quit() => quitting?.Invoke();
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static string[] scenesInBuild = new string[0];
+        public static event Action<Scene> sceneLoaded;
+
+        private static Scene active;
+        private static Scene? pending;
+
+        public static Scene GetActiveScene() => active;
+
+        public static void LoadScene(string sceneName) => LoadScene(Array.IndexOf(scenesInBuild, sceneName));
+
+        // Takes effect at the end of the frame.
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= scenesInBuild.Length)
+            {
+                Console.WriteLine($"Error: cannot load scene {sceneBuildIndex}: it is not in the build list");
+                return;
+            }
+            pending = new Scene { name = scenesInBuild[sceneBuildIndex], buildIndex = sceneBuildIndex };
+        }
+
+        internal static void LoadPending()
+        {
+            if (pending == null)
+            {
+                return;
+            }
+            Engine.Clear();
+            active = pending.Value;
+            pending = null;
+            sceneLoaded?.Invoke(active);
+        }
+
+        internal static void Reset()
+        {
+            scenesInBuild = new string[0];
+            active = default;
+            pending = null;
+            sceneLoaded = null;
+        }
     }
 }

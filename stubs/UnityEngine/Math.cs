@@ -20,15 +20,13 @@ namespace UnityEngine
         public static Vector3 up => new Vector3(0f, 1f, 0f);
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+        public Vector3 normalized => magnitude > 1e-5f ? this * (1f / magnitude) : zero;
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         // As in Unity, vectors this close count as equal.
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
@@ -37,10 +35,6 @@ namespace UnityEngine
         public override int GetHashCode() => (x, y, z).GetHashCode();
 
         public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
-
-        internal Vector3(Numerics.Vector3 v) : this(v.X, v.Y, v.Z)
-        {
-        }
     }
 
     public struct Quaternion
@@ -72,9 +66,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// The rotation whose forward (z) axis points along forward, with no roll.
-        /// </summary>
+        // The rotation whose forward (z) axis points along forward, with no roll.
         public static Quaternion LookRotation(Vector3 forward)
         {
             if (forward == Vector3.zero)
@@ -98,7 +90,11 @@ namespace UnityEngine
 
         internal Quaternion Then(Quaternion local) => new Quaternion(value * local.value);
 
-        internal Vector3 Rotate(Vector3 v) => new Vector3(Numerics.Vector3.Transform(new Numerics.Vector3(v.x, v.y, v.z), value));
+        internal Vector3 Rotate(Vector3 v)
+        {
+            var rotated = Numerics.Vector3.Transform(new Numerics.Vector3(v.x, v.y, v.z), value);
+            return new Vector3(rotated.X, rotated.Y, rotated.Z);
+        }
 
         private static float Degrees(float radians) => (radians * Mathf.Rad2Deg % 360f + 360f) % 360f;
     }
@@ -106,14 +102,6 @@ namespace UnityEngine
     public struct Color
     {
         public float r, g, b, a;
-
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
     }
 
     public static class Mathf

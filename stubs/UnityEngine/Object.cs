@@ -1,5 +1,6 @@
 // A stand-in for the Unity engine, not Unity itself: objects, components and coroutines, with only
-// the members that the game's scripts, its start and its tests use.
+// the members that the game's scripts, its start and its tests use. Nothing is rendered, and physics
+// is only a Rigidbody moving at its velocity: the host reports contacts itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,12 +22,11 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         // Takes effect at the end of the frame.
-        public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
+        public static void Destroy(GameObject obj) => Engine.destroyQueue.Add(obj);
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
-            copy.SetActive(false);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.transform.localScale = original.transform.localScale;
@@ -34,7 +34,6 @@ namespace UnityEngine
             {
                 copy.Attach(component.Copy());
             }
-            copy.SetActive(original.activeSelf);
             return copy;
         }
 
@@ -73,10 +72,7 @@ namespace UnityEngine
             if (value)
             {
                 // Awake waits until the GameObject is first active.
-                foreach (var component in components.ToArray())
-                {
-                    component.AwakeOnce();
-                }
+                components.ToList().ForEach(c => c.AwakeOnce());
             }
             else
             {
@@ -86,10 +82,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value)
         {
-            foreach (var component in components.ToArray())
-            {
-                component.Send(methodName, value);
-            }
+            components.ToList().ForEach(c => c.Send(methodName, value));
         }
 
         internal Component Attach(Component component)
@@ -175,7 +168,7 @@ namespace UnityEngine
         internal void Step()
         {
             // yield return null waits for the next frame, and a yielded coroutine until it ends.
-            if (waitingFor != null ? !waitingFor.done : stepFrame == Time.frameCount)
+            if (done || (waitingFor != null ? !waitingFor.done : stepFrame == Time.frameCount))
             {
                 return;
             }
@@ -196,5 +189,67 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
+    }
+
+    public sealed class Transform : Component
+    {
+        public Vector3 position;
+        public Quaternion rotation = Quaternion.identity;
+        public Vector3 localScale = new Vector3(1f, 1f, 1f);
+
+        public Vector3 forward => rotation.Rotate(new Vector3(0f, 0f, 1f));
+
+        // Degrees around the object's own axes.
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            rotation = rotation.Then(Quaternion.Euler(xAngle, yAngle, zAngle));
+        }
+    }
+
+    public sealed class Rigidbody : Component
+    {
+        public Vector3 linearVelocity;
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.TryGetValue(name, out var value) ? value : 0f;
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+    }
+
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 size = new Vector3(1f, 1f, 1f);
+    }
+
+    public sealed class Collision
+    {
+        public Collision(Collider collider)
+        {
+            gameObject = collider.gameObject;
+        }
+
+        public GameObject gameObject { get; }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        public float volume = 1f;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public sealed class Image : Behaviour
+    {
+        public Color color;
     }
 }
