@@ -69,12 +69,14 @@ namespace UnityEngine
         // Start runs once, before a component's first FixedUpdate or Update.
         private static void Run(string message)
         {
-            foreach (var component in Live().Where(c => !c.started && Runs(c)))
+            // One snapshot: a component made during this pass waits for the next, Start first.
+            var live = Live();
+            foreach (var component in live.Where(c => !c.started && Runs(c)))
             {
                 component.started = true;
                 component.Send("Start");
             }
-            foreach (var component in Live().Where(Runs))
+            foreach (var component in live.Where(Runs))
             {
                 component.Send(message);
             }
