@@ -25,7 +25,7 @@ public class StoryManager : MonoBehaviour
         fadeOutPanel.color = c;
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (isEnding) return;
 
@@ -36,8 +36,7 @@ public class StoryManager : MonoBehaviour
         {
             StartCoroutine(EndStory());
         }
-
-        if (storyText.position.y >= endOfStoryPosition)
+        else if (storyText.position.y >= endOfStoryPosition)
         {
             StartCoroutine(EndStory());
         }
@@ -45,7 +44,7 @@ public class StoryManager : MonoBehaviour
 
    IEnumerator EndStory()
     {
-        // Set before the first yield, so FixedUpdate returns early from then on and scrolling
+        // Set before the first yield, so Update returns early from then on and scrolling
         // stops.
         isEnding = true;
         float t = 0f;

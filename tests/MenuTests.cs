@@ -36,9 +36,11 @@ public class MenuTests : SceneTest
         Run(1f);
         Assert.Equal(35f, text.position.y, 1);
 
+        // As at 100 fps: no fixed step.
         Input.Press(KeyCode.Space);
+        Engine.Frame(0.01f);
         Run(0.5f);
-        Assert.Equal(35.7f, text.position.y, 1);
+        Assert.Equal(35.35f, text.position.y, 2);
         Assert.InRange(panel.color.a, 0.45f, 0.55f);
         Assert.InRange(music.volume, 0.45f, 0.55f);
         Assert.NotEqual("SampleScene", SceneManager.GetActiveScene().name);

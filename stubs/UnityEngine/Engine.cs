@@ -16,12 +16,12 @@ namespace UnityEngine
         internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         private static double fixedTime;
 
-        // One frame of 0.02 s: fixed steps, Update, coroutines, then destruction and scene loads.
-        public static void Frame()
+        // One frame: fixed steps, Update, coroutines, then destruction and scene loads.
+        public static void Frame(float seconds = 0.02f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = 0.02f;
-            for (fixedTime += 0.02 * Time.timeScale; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
+            Time.unscaledDeltaTime = seconds;
+            for (fixedTime += seconds * Time.timeScale; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
             {
                 Time.deltaTime = Time.fixedDeltaTime;
                 Run("FixedUpdate");
@@ -30,7 +30,7 @@ namespace UnityEngine
                     body.transform.position += body.linearVelocity * Time.fixedDeltaTime;
                 }
             }
-            Time.deltaTime = 0.02f * Time.timeScale;
+            Time.deltaTime = seconds * Time.timeScale;
             Run("Update");
             coroutines.ToList().ForEach(c => c.Step());
             coroutines.RemoveAll(c => c.done);
